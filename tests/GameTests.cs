@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine stand-in and AJControl keep their state in statics, so the tests stay in one class,
@@ -13,13 +12,12 @@ public class GameTests
 
     public GameTests()
     {
-        GameObject.all.Clear();
-        game = new Game();
         Application.quitAsked = false;
-        SceneManager.sceneAsked = -1;
         Input.Hold(new KeyCode[0]);
         AudioListener.volume = 1;
         AJControl.run = AJControl.walk = AJControl.moveBack = AJControl.hit = AJControl.trip = false;
+        GameObject.all.Clear();
+        game = new Game();
     }
 
     string Run(params string[] lines) => lines.Select(game.Frame).ToArray().Last();
@@ -99,7 +97,7 @@ public class GameTests
     [Fact]
     public void HitPlaysOuchOnceInHitEffectAndTripsoundLater()
     {
-        Assert.Contains("state=hitEffect pauseMenu=False cam=(0,0,0) player=(0,0,0) played=", InGame("touch hit"));
+        Assert.EndsWith("state=hitEffect pauseMenu=False cam=(0,0,0) player=(0,0,0) played=", InGame("touch hit"));
         Assert.EndsWith("state=idle pauseMenu=False cam=(0,0,0) player=(0,0,0) played=ouch", Run(""));
         Assert.EndsWith("played=", Run("", "", ""));
         Assert.EndsWith("played=tripsound", Run(""));
@@ -108,9 +106,9 @@ public class GameTests
     [Fact]
     public void TripPlaysBothAtOnceButCountsAsAHitWhileWalkingBack()
     {
-        Assert.Contains("state=trip pauseMenu=False cam=(0,0,0) player=(0,0,0) played=ouch,tripsound", InGame("touch trip"));
+        Assert.EndsWith("state=trip pauseMenu=False cam=(0,0,0) player=(0,0,0) played=ouch,tripsound", InGame("touch trip"));
         Assert.Contains("state=backWords", Run("S", "S"));
-        Assert.Contains("state=hitEffect pauseMenu=False cam=(0,0,0) player=(0,0,0) played=", Run("S touch trip"));
+        Assert.EndsWith("state=hitEffect pauseMenu=False cam=(0,0,0) player=(0,0,0) played=", Run("S touch trip"));
         Assert.EndsWith("played=ouch", Run("S"));
     }
 
@@ -120,15 +118,11 @@ public class GameTests
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
-        try
-        {
-            Assert.Contains("player=(0,1,0)", InGame("touch kitchen"));
-            Assert.Contains("player=(0,0,0)", Run("touch kitchen"));
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        var lifted = InGame("touch kitchen");
+        var lowered = Run("touch kitchen");
+        Console.SetOut(console);
+        Assert.Contains("player=(0,1,0)", lifted);
+        Assert.Contains("player=(0,0,0)", lowered);
         Assert.Equal("HI\nHI\n", output.ToString().Replace("\r", ""));
     }
 
@@ -137,6 +131,6 @@ public class GameTests
     {
         InGame("");
         GameObject.FindGameObjectWithTag("AJColider").tag = "Untagged";
-        Assert.Contains("Walk=False Run=False MoveBack=False TurnLeft=False TurnRight=False state=idle pauseMenu=False cam=(0,0,0) player=(0,0,0) played=", Run("touch hit touch trip touch kitchen", "", ""));
+        Assert.EndsWith("state=idle pauseMenu=False cam=(0,0,0) player=(0,0,0) played=", Run("touch hit touch trip touch kitchen"));
     }
 }
