@@ -118,7 +118,7 @@ public class AJControl : MonoBehaviour {
             {
                 run = true;
             }
-            else if (Input.GetKeyUp(KeyCode.LeftShift))
+            else
             {
                 run = false;
             }
@@ -147,7 +147,7 @@ public class AJControl : MonoBehaviour {
             {
                 walk = true;
             }
-            else if (Input.GetKeyUp(KeyCode.W))
+            else
             {
                 walk = false;
             }
@@ -156,7 +156,7 @@ public class AJControl : MonoBehaviour {
             {
                 moveBack = true;
             }
-            else if (Input.GetKeyUp(KeyCode.S))
+            else
             {
                 moveBack = false;
             }

@@ -91,6 +91,7 @@ public class GameTests
         Assert.Contains("Walk=False Run=False MoveBack=False TurnLeft=False TurnRight=False", paused);
         Assert.EndsWith("pauseMenu=True cam=(0,0,0) player=(0,0,0) played=", paused);
         Assert.EndsWith("pauseMenu=False cam=(0,0,0) player=(0,0,0) played=ouch,tripsound", Run("click No"));
+        Assert.Contains("Walk=False Run=False MoveBack=False", Run("W LeftShift S", "W LeftShift S Escape", "", "click No", ""));
         Assert.Equal("quit", Run("Escape", "click Yes"));
     }
 
