@@ -134,7 +134,7 @@ public class menuControl : MonoBehaviour {
         exitMenu.enabled = false;
         start.enabled = true;
         options.enabled = true;
-        exit.enabled = true; ;
+        exit.enabled = true;
     }
     // Update is called once per frame
     void Update () {
@@ -156,7 +156,7 @@ public class menuControl : MonoBehaviour {
                 exitMenu.enabled = false;
                 start.enabled = true;
                 options.enabled = true;
-                exit.enabled = true; ;
+                exit.enabled = true;
             }
             else if (optionsMenu.enabled)
             {
